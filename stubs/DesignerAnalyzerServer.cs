@@ -62,15 +62,16 @@ namespace EvriVel.Stubs {
             private static readonly Guid IID_IUnknown = new Guid("00000000-0000-0000-C000-000000000046");
             // One vtable in IConnectionPoint's order for every connection point. Its delegates are
             // static, so the function pointers stay valid for any wrapper, its finalizer included.
+            private static readonly NotImplementedMethod s_NotImplemented = (self, argument) => E_NOTIMPL;
             private static readonly Delegate[] s_Methods = {
                 new QueryInterfaceMethod((IntPtr self, ref Guid iid, out IntPtr ppv) => From(self).QueryInterface(self, ref iid, out ppv)),
                 new RefCountMethod(self => Interlocked.Increment(ref From(self).m_RefCount)),
                 new RefCountMethod(self => Interlocked.Decrement(ref From(self).m_RefCount)),
-                new NotImplementedMethod((self, argument) => E_NOTIMPL), // GetConnectionInterface
-                new NotImplementedMethod((self, argument) => E_NOTIMPL), // GetConnectionPointContainer
+                s_NotImplemented, // GetConnectionInterface
+                s_NotImplemented, // GetConnectionPointContainer
                 new AdviseMethod((IntPtr self, IntPtr pUnkSink, out int pdwCookie) => From(self).Advise(pUnkSink, out pdwCookie)),
                 new UnadviseMethod((self, dwCookie) => From(self).Unadvise(dwCookie)),
-                new NotImplementedMethod((self, argument) => E_NOTIMPL), // EnumConnections
+                s_NotImplemented, // EnumConnections
             };
             private static readonly IntPtr s_VTable = VTable();
 
