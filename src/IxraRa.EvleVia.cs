@@ -365,10 +365,25 @@ namespace EvriVel {
         }
 
         /// <summary>
-        /// Only suppresses finalization. Helpers that are still advised stay connected until their
-        /// handlers are removed.
+        /// Unadvises every helper that is still advised and releases the connection point, as the
+        /// last remove does. A later add connects again.
         /// </summary>
         public void Dispose() {
+            bool lockTaken = false;
+            try {
+                Monitor.Enter((object)this, ref lockTaken);
+                if (this.m_ConnectionPoint != null) {
+                    foreach (__CDesignerAnalyzer_SinkHelper aEventSinkHelper in this.m_aEventSinkHelpers)
+                        this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
+                    Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                    this.m_aEventSinkHelpers = (ArrayList)null;
+                }
+            }
+            finally {
+                if (lockTaken)
+                    Monitor.Exit((object)this);
+            }
             GC.SuppressFinalize(this);
         }
     }
@@ -891,10 +906,25 @@ namespace EvriVel {
         }
 
         /// <summary>
-        /// Only suppresses finalization. Advised helpers stay connected until their handlers are
-        /// removed.
+        /// Unadvises every helper that is still advised and releases the connection point, as the
+        /// last remove does. A later add connects again.
         /// </summary>
         public void Dispose() {
+            bool lockTaken = false;
+            try {
+                Monitor.Enter((object)this, ref lockTaken);
+                if (this.m_ConnectionPoint != null) {
+                    foreach (__DocDesignerAnalyzer_SinkHelper aEventSinkHelper in this.m_aEventSinkHelpers)
+                        this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
+                    Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
+                    this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                    this.m_aEventSinkHelpers = (ArrayList)null;
+                }
+            }
+            finally {
+                if (lockTaken)
+                    Monitor.Exit((object)this);
+            }
             GC.SuppressFinalize(this);
         }
     }

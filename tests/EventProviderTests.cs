@@ -46,7 +46,7 @@ namespace EvriVel.Tests {
         }
 
         [Fact]
-        public void CDesignerAnalyzerRemoveDetachesTheFirstEqualHelperAndTheLastReleasesTheConnection() {
+        public void CDesignerAnalyzerRemoveDetachesTheFirstEqualHelperAndTheLastOrDisposeReleasesTheConnection() {
             __CDesignerAnalyzer_Event events = Events<__CDesignerAnalyzer_Event>(this.m_Server);
             __CDesignerAnalyzer_OperationAskedEventHandler handler = (operation, argument) => this.m_Calls.Add(argument);
             __CDesignerAnalyzer_BrowseInCodeAskedEventHandler browse = (item, name) => this.m_Calls.Add(name);
@@ -66,6 +66,9 @@ namespace EvriVel.Tests {
 
             events.add_OperationAsked(handler);
             Assert.Equal(1, this.m_Server.Fire<__CDesignerAnalyzer>(s => s.OperationAsked(1, "back")));
+            events.add_BrowseInCodeAsked(browse);
+            ((IDisposable)events).Dispose();
+            Assert.Equal(0, this.m_Server.Fire<__CDesignerAnalyzer>(s => { s.OperationAsked(1, "disposed"); s.BrowseInCodeAsked(null, "disposed"); }));
             Assert.Equal(new[] { "all", "all", "one left", "back" }, this.m_Calls);
         }
 
@@ -99,7 +102,7 @@ namespace EvriVel.Tests {
         }
 
         [Fact]
-        public void DocDesignerAnalyzerRemoveDetachesTheFirstEqualHelperAndTheLastReleasesTheConnection() {
+        public void DocDesignerAnalyzerRemoveDetachesTheFirstEqualHelperAndTheLastOrDisposeReleasesTheConnection() {
             __DocDesignerAnalyzer_Event events = Events<__DocDesignerAnalyzer_Event>(this.m_Server);
             __DocDesignerAnalyzer_RefreshEventHandler refresh = () => this.m_Calls.Add("Refresh");
             __DocDesignerAnalyzer_ClearAllEventHandler clearAll = () => this.m_Calls.Add("ClearAll");
@@ -118,6 +121,9 @@ namespace EvriVel.Tests {
 
             events.add_ClearAll(clearAll);
             Assert.Equal(1, this.m_Server.Fire<__DocDesignerAnalyzer>(s => s.ClearAll()));
+            events.add_Refresh(refresh);
+            ((IDisposable)events).Dispose();
+            Assert.Equal(0, this.m_Server.Fire<__DocDesignerAnalyzer>(s => { s.Refresh(); s.ClearAll(); }));
             Assert.Equal(new[] { "Refresh", "ClearAll", "ClearAll" }, this.m_Calls);
         }
 
