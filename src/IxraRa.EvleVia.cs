@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
 using System.Threading;
 
 namespace EvriVel {
@@ -83,7 +84,7 @@ namespace EvriVel {
         /// again after the last remove.
         /// </summary>
         private ArrayList m_aEventSinkHelpers;
-        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        private IConnectionPoint m_ConnectionPoint;
 
         /// <summary>
         /// Called only under the lock, and only while m_ConnectionPoint is null. It asks the
@@ -92,7 +93,7 @@ namespace EvriVel {
         /// again.
         /// </summary>
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+            IConnectionPoint connectionPointContainer = (IConnectionPoint)null;
             // The 16 bytes are in Guid(byte[]) order, where the first three groups are
             // little-endian. They therefore do not read left to right like the usual string form.
             Guid riid = new Guid(new byte[16]
@@ -114,7 +115,7 @@ namespace EvriVel {
          (byte) 138,
          (byte) 247
             });
-            ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPointContainer);
+            ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPointContainer);
             this.m_ConnectionPoint = connectionPointContainer;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -183,7 +184,7 @@ namespace EvriVel {
                         // sees count 1 and releases it.
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -236,7 +237,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -289,7 +290,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -342,7 +343,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -361,7 +362,7 @@ namespace EvriVel {
         /// connection is made until a handler is added.
         /// </summary>
         public __CDesignerAnalyzer_EventProvider(object aContainer) {
-            this.m_wkConnectionPointContainer = new WeakReference((object)(System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)aContainer);
+            this.m_wkConnectionPointContainer = new WeakReference((object)(IConnectionPointContainer)aContainer);
         }
 
         /// <summary>
@@ -376,7 +377,7 @@ namespace EvriVel {
                     foreach (__CDesignerAnalyzer_SinkHelper aEventSinkHelper in this.m_aEventSinkHelpers)
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                     Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                    this.m_ConnectionPoint = (IConnectionPoint)null;
                     this.m_aEventSinkHelpers = (ArrayList)null;
                 }
             }
@@ -494,14 +495,14 @@ namespace EvriVel {
         /// Set and cleared together with m_ConnectionPoint.
         /// </summary>
         private ArrayList m_aEventSinkHelpers;
-        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint;
+        private IConnectionPoint m_ConnectionPoint;
 
         /// <summary>
         /// Called only under the lock while m_ConnectionPoint is null. If FindConnectionPoint
         /// throws, both fields stay null and the next add tries again.
         /// </summary>
         private void Init() {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint connectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+            IConnectionPoint connectionPointContainer = (IConnectionPoint)null;
             Guid riid = new Guid(new byte[16]
             {
          (byte) 186,
@@ -521,7 +522,7 @@ namespace EvriVel {
          (byte) 195,
          (byte) 89
             });
-            ((System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPointContainer);
+            ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPointContainer);
             this.m_ConnectionPoint = connectionPointContainer;
             this.m_aEventSinkHelpers = new ArrayList();
         }
@@ -571,7 +572,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -624,7 +625,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -676,7 +677,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -728,7 +729,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -780,7 +781,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -832,7 +833,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -884,7 +885,7 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                            this.m_ConnectionPoint = (IConnectionPoint)null;
                             this.m_aEventSinkHelpers = (ArrayList)null;
                         }
                         break;
@@ -902,7 +903,7 @@ namespace EvriVel {
         /// IConnectionPointContainer. No connection is made until a handler is added.
         /// </summary>
         public __DocDesignerAnalyzer_EventProvider(object aContainer) {
-            this.m_wkConnectionPointContainer = new WeakReference((object)(System.Runtime.InteropServices.ComTypes.IConnectionPointContainer)aContainer);
+            this.m_wkConnectionPointContainer = new WeakReference((object)(IConnectionPointContainer)aContainer);
         }
 
         /// <summary>
@@ -917,7 +918,7 @@ namespace EvriVel {
                     foreach (__DocDesignerAnalyzer_SinkHelper aEventSinkHelper in this.m_aEventSinkHelpers)
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                     Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)null;
+                    this.m_ConnectionPoint = (IConnectionPoint)null;
                     this.m_aEventSinkHelpers = (ArrayList)null;
                 }
             }
