@@ -93,7 +93,7 @@ namespace EvriVel {
         /// again.
         /// </summary>
         private void Init() {
-            IConnectionPoint connectionPointContainer = (IConnectionPoint)null;
+            IConnectionPoint connectionPoint = (IConnectionPoint)null;
             // The 16 bytes are in Guid(byte[]) order, where the first three groups are
             // little-endian. They therefore do not read left to right like the usual string form.
             Guid riid = new Guid(new byte[16]
@@ -115,8 +115,8 @@ namespace EvriVel {
          (byte) 138,
          (byte) 247
             });
-            ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPointContainer);
-            this.m_ConnectionPoint = connectionPointContainer;
+            ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
@@ -502,7 +502,7 @@ namespace EvriVel {
         /// throws, both fields stay null and the next add tries again.
         /// </summary>
         private void Init() {
-            IConnectionPoint connectionPointContainer = (IConnectionPoint)null;
+            IConnectionPoint connectionPoint = (IConnectionPoint)null;
             Guid riid = new Guid(new byte[16]
             {
          (byte) 186,
@@ -522,8 +522,8 @@ namespace EvriVel {
          (byte) 195,
          (byte) 89
             });
-            ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPointContainer);
-            this.m_ConnectionPoint = connectionPointContainer;
+            ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPoint);
+            this.m_ConnectionPoint = connectionPoint;
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
