@@ -93,27 +93,27 @@ namespace EvriVel {
         /// again.
         /// </summary>
         private void Init() {
-            IConnectionPoint connectionPoint = (IConnectionPoint)null;
+            IConnectionPoint connectionPoint;
             // The 16 bytes are in Guid(byte[]) order, where the first three groups are
             // little-endian. They therefore do not read left to right like the usual string form.
             Guid riid = new Guid(new byte[16]
             {
-         (byte) 10,
-         (byte) 105,
-         (byte) 7,
-         (byte) 48,
-         (byte) 206,
-         (byte) 63,
-         (byte) 18,
-         (byte) 78,
-         (byte) 142,
-         (byte) 165,
-         (byte) 63,
-         (byte) 14,
-         (byte) 242,
-         (byte) 177,
-         (byte) 138,
-         (byte) 247
+                10,
+                105,
+                7,
+                48,
+                206,
+                63,
+                18,
+                78,
+                142,
+                165,
+                63,
+                14,
+                242,
+                177,
+                138,
+                247
             });
             ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPoint);
             this.m_ConnectionPoint = connectionPoint;
@@ -184,8 +184,8 @@ namespace EvriVel {
                         // sees count 1 and releases it.
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -237,8 +237,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -290,8 +290,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -343,8 +343,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -362,7 +362,7 @@ namespace EvriVel {
         /// connection is made until a handler is added.
         /// </summary>
         public __CDesignerAnalyzer_EventProvider(object aContainer) {
-            this.m_wkConnectionPointContainer = new WeakReference((object)(IConnectionPointContainer)aContainer);
+            this.m_wkConnectionPointContainer = new WeakReference((IConnectionPointContainer)aContainer);
         }
 
         /// <summary>
@@ -377,8 +377,8 @@ namespace EvriVel {
                     foreach (__CDesignerAnalyzer_SinkHelper aEventSinkHelper in this.m_aEventSinkHelpers)
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                     Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = (IConnectionPoint)null;
-                    this.m_aEventSinkHelpers = (ArrayList)null;
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
                 }
             }
             finally {
@@ -502,25 +502,25 @@ namespace EvriVel {
         /// throws, both fields stay null and the next add tries again.
         /// </summary>
         private void Init() {
-            IConnectionPoint connectionPoint = (IConnectionPoint)null;
+            IConnectionPoint connectionPoint;
             Guid riid = new Guid(new byte[16]
             {
-         (byte) 186,
-         (byte) 194,
-         (byte) 22,
-         (byte) 241,
-         (byte) 172,
-         (byte) 143,
-         (byte) 109,
-         (byte) 69,
-         (byte) 170,
-         (byte) 118,
-         (byte) 117,
-         (byte) 182,
-         (byte) 26,
-         (byte) 239,
-         (byte) 195,
-         (byte) 89
+                186,
+                194,
+                22,
+                241,
+                172,
+                143,
+                109,
+                69,
+                170,
+                118,
+                117,
+                182,
+                26,
+                239,
+                195,
+                89
             });
             ((IConnectionPointContainer)this.m_wkConnectionPointContainer.Target).FindConnectionPoint(ref riid, out connectionPoint);
             this.m_ConnectionPoint = connectionPoint;
@@ -572,8 +572,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -625,8 +625,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -677,8 +677,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -729,8 +729,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -781,8 +781,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -833,8 +833,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -885,8 +885,8 @@ namespace EvriVel {
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                         if (count == 1) {
                             Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                            this.m_ConnectionPoint = (IConnectionPoint)null;
-                            this.m_aEventSinkHelpers = (ArrayList)null;
+                            this.m_ConnectionPoint = null;
+                            this.m_aEventSinkHelpers = null;
                         }
                         break;
                     }
@@ -903,7 +903,7 @@ namespace EvriVel {
         /// IConnectionPointContainer. No connection is made until a handler is added.
         /// </summary>
         public __DocDesignerAnalyzer_EventProvider(object aContainer) {
-            this.m_wkConnectionPointContainer = new WeakReference((object)(IConnectionPointContainer)aContainer);
+            this.m_wkConnectionPointContainer = new WeakReference((IConnectionPointContainer)aContainer);
         }
 
         /// <summary>
@@ -918,8 +918,8 @@ namespace EvriVel {
                     foreach (__DocDesignerAnalyzer_SinkHelper aEventSinkHelper in this.m_aEventSinkHelpers)
                         this.m_ConnectionPoint.Unadvise(aEventSinkHelper.m_dwCookie);
                     Marshal.ReleaseComObject((object)this.m_ConnectionPoint);
-                    this.m_ConnectionPoint = (IConnectionPoint)null;
-                    this.m_aEventSinkHelpers = (ArrayList)null;
+                    this.m_ConnectionPoint = null;
+                    this.m_aEventSinkHelpers = null;
                 }
             }
             finally {
