@@ -33,25 +33,25 @@ namespace EvriVel {
         /// call returns without effect.
         /// </summary>
         public void MenuPopupAsked(float x, float y, bool option1, bool option2, int value, bool option3, bool option4, string text) {
-            if (!(this.m_MenuPopupAskedDelegate == null)) {
+            if (this.m_MenuPopupAskedDelegate != null) {
                 this.m_MenuPopupAskedDelegate(x, y, option1, option2, value, option3, option4, text);
             }
         }
 
         public void OperationAsked(short operation, string argument) {
-            if (!(this.m_OperationAskedDelegate == null)) {
+            if (this.m_OperationAskedDelegate != null) {
                 this.m_OperationAskedDelegate(operation, argument);
             }
         }
 
         public void BrowseInCodeAsked(EnvDTE.ProjectItem item, string name) {
-            if (!(this.m_BrowseInCodeAskedDelegate == null)) {
+            if (this.m_BrowseInCodeAskedDelegate != null) {
                 this.m_BrowseInCodeAskedDelegate(item, name);
             }
         }
 
         public void BrowseInCodeDiffSize(EnvDTE.ProjectItem item, string name, string detail) {
-            if (!(this.m_BrowseInCodeDiffSizeDelegate == null)) {
+            if (this.m_BrowseInCodeDiffSizeDelegate != null) {
                 this.m_BrowseInCodeDiffSizeDelegate(item, name, detail);
             }
         }
@@ -419,7 +419,7 @@ namespace EvriVel {
           ref int value,
           ref bool option2,
           ref string text) {
-            if (!(this.m_FindMenuPopupAskedDelegate == null)) {
+            if (this.m_FindMenuPopupAskedDelegate != null) {
                 this.m_FindMenuPopupAskedDelegate(ref x, ref y, ref option1, ref value, ref option2, ref text);
             }
         }
@@ -428,7 +428,7 @@ namespace EvriVel {
         /// target is ref, so a handler may replace the object and the replacement is written back.
         /// </summary>
         public void FindSelectInCode(ref object target) {
-            if (!(this.m_FindSelectInCodeDelegate == null)) {
+            if (this.m_FindSelectInCodeDelegate != null) {
                 this.m_FindSelectInCodeDelegate(ref target);
             }
         }
@@ -437,31 +437,31 @@ namespace EvriVel {
         /// These notifications carry no data; the null check is the only step.
         /// </summary>
         public void NewFindDA() {
-            if (!(this.m_NewFindDADelegate == null)) {
+            if (this.m_NewFindDADelegate != null) {
                 this.m_NewFindDADelegate();
             }
         }
 
         public void Refresh() {
-            if (!(this.m_RefreshDelegate == null)) {
+            if (this.m_RefreshDelegate != null) {
                 this.m_RefreshDelegate();
             }
         }
 
         public void CollapseAll() {
-            if (!(this.m_CollapseAllDelegate == null)) {
+            if (this.m_CollapseAllDelegate != null) {
                 this.m_CollapseAllDelegate();
             }
         }
 
         public void ExpandAll() {
-            if (!(this.m_ExpandAllDelegate == null)) {
+            if (this.m_ExpandAllDelegate != null) {
                 this.m_ExpandAllDelegate();
             }
         }
 
         public void ClearAll() {
-            if (!(this.m_ClearAllDelegate == null)) {
+            if (this.m_ClearAllDelegate != null) {
                 this.m_ClearAllDelegate();
             }
         }
